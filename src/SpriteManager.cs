@@ -1,0 +1,95 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+
+namespace sprite_Animator_Engine
+{
+    /// <summary>
+    /// Cuts a texture into an equal grid of frames and advances through them by elapsed time.
+    /// </summary>
+    public class SpriteManager
+    {
+        protected Texture2D Texture;
+
+        public Vector2 Position = Vector2.Zero;
+
+        public Vector2 Origin;
+
+        public float Rotation;
+
+        public float Scale = 1f;
+
+        public Color Color = Color.White;
+
+        public SpriteEffects SpriteEffect;
+
+        protected Rectangle[] Rectangles;
+
+        protected int FrameIndex;
+
+        public float interval;
+
+        public bool IsLooping;
+
+        private float timeElapsed;
+
+        public int SpriteWidth;
+        public int SpriteHeight;
+
+        public SpriteManager(Texture2D Texture, int width, int height, float interval)
+        {
+            this.Texture = Texture;
+            this.interval = interval;
+
+            int SheetSpriteCount = width * height;
+            Rectangles = new Rectangle[SheetSpriteCount];
+
+            // Integer division drops the remainder. A 1000 px sheet with 3 columns gives 333 px
+            // frames, and the last pixel column is never shown.
+            SpriteWidth = Texture.Width / width;
+            SpriteHeight = Texture.Height / height;
+
+            // Calculate sprite sheet dimensions
+            for (int i = 0; i < SheetSpriteCount; i++)
+            {
+                // Frames are numbered row by row. With width 4, i = 5 is column 1, row 1.
+                Rectangles[i] = ((new Rectangle((SpriteWidth) * (i % width), (SpriteHeight) * (i / width), SpriteWidth, SpriteHeight)));
+            }
+        }
+
+        public void Update(GameTime gameTime)
+        {
+            timeElapsed += (float)gameTime.ElapsedGameTime.TotalSeconds;
+
+            if (timeElapsed > interval)
+            {
+                // Subtracting the interval instead of resetting to zero carries leftover time into
+                // the next frame. At most one frame advances per update.
+                timeElapsed -= interval;
+
+                if (FrameIndex < Rectangles.Length-1)
+                {
+                    FrameIndex++;
+                }
+                else
+                {
+                    // Without looping, the index stays on the last frame until looping is
+                    // re-enabled.
+                    if (IsLooping) FrameIndex = 0;                    
+                }
+            }
+        }
+
+        public void Draw(SpriteBatch spriteBatch)
+        {
+            // Origin defaults to zero, so rotation and scale pivot on the frame's top-left corner.
+            spriteBatch.Draw(Texture, Position, new Rectangle?(this.Rectangles[this.FrameIndex]), this.Color, this.Rotation, this.Origin, this.Scale, this.SpriteEffect, 0f);
+
+            
+        }       
+    }
+}
