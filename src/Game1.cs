@@ -1,9 +1,8 @@
+using System;
 using System.IO;
-using System.Windows.Forms;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -48,7 +47,7 @@ namespace sprite_Animator_Engine
             // elsewhere.
             if (!File.Exists(path))
             {
-                path = Path.Combine(Application.StartupPath, path);
+                path = Path.Combine(AppContext.BaseDirectory, path);
             }
             this.path = path;
         }
