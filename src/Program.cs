@@ -77,7 +77,7 @@ namespace sprite_Animator_Engine
                 Console.WriteLine("Animation and testing tool for spritesheets");
                 Console.WriteLine();
                 Console.WriteLine("Parameters:");
-                Console.WriteLine("sprite-Animator-Engine.exe -rx:xxx -ry:yyy -f:file -sx:xxx -y:yyy -tx:xxx -ty:yyy [-v]");
+                Console.WriteLine("sprite-Animator-Engine.exe -rx:xxx -ry:yyy -f:file -tx:xxx -ty:yyy -s:ss [-v]");
                 Console.WriteLine();
                 Console.WriteLine("    -help      Display this help.");
                 Console.WriteLine("    -rx:xxx    X Screen Resolution in pixel (Ex: -rx:800, -rx:1920, ...)");
@@ -89,7 +89,7 @@ namespace sprite_Animator_Engine
                 Console.WriteLine("    -v         To read vertically instead of horizontally");
                 Console.WriteLine();
                 Console.WriteLine("Examples:");
-                Console.WriteLine("    sprite-Animator-Engine.exe -rx:1920 -ry:1080 -f:\"c:\\my sprite.jpg\" -tx12 -ty:1 -s:25");
+                Console.WriteLine("    sprite-Animator-Engine.exe -rx:1920 -ry:1080 -f:\"c:\\my sprite.jpg\" -tx:12 -ty:1 -s:25");
                 Console.WriteLine("    sprite-Animator-Engine.exe -rx:1360 -ry:768 -f:\"my sprite.jpg\" -tx:2 -ty:6 -s:60 -v");
                 Environment.Exit(0);
             }
