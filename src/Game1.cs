@@ -75,7 +75,7 @@ namespace sprite_Animator_Engine
             FileStream fileStream = new FileStream(path, FileMode.Open);
 
             spriteSheet = Texture2D.FromStream(graphics.GraphicsDevice, fileStream);
-            sprite = new SpriteManager(spriteSheet, (int)tableSize.X, (int)tableSize.Y, interval);
+            sprite = new SpriteManager(spriteSheet, (int)tableSize.X, (int)tableSize.Y, interval, vertical);
 
             // This centres the scaled frame on screen. For example, at 1920 wide with a 160 px
             // frame at scale 1, X = 960 - 80 = 880.

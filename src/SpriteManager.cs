@@ -39,7 +39,7 @@ namespace sprite_Animator_Engine
         public int SpriteWidth;
         public int SpriteHeight;
 
-        public SpriteManager(Texture2D Texture, int width, int height, float interval)
+        public SpriteManager(Texture2D Texture, int width, int height, float interval, bool vertical)
         {
             this.Texture = Texture;
             this.interval = interval;
@@ -55,8 +55,16 @@ namespace sprite_Animator_Engine
             // Calculate sprite sheet dimensions
             for (int i = 0; i < SheetSpriteCount; i++)
             {
-                // Frames are numbered row by row. With width 4, i = 5 is column 1, row 1.
-                Rectangles[i] = ((new Rectangle((SpriteWidth) * (i % width), (SpriteHeight) * (i / width), SpriteWidth, SpriteHeight)));
+                if (vertical)
+                {
+                    // Frames are numbered column by column. With height 2, i = 1 is column 0, row 1.
+                    Rectangles[i] = ((new Rectangle((SpriteWidth) * (i / height), (SpriteHeight) * (i % height), SpriteWidth, SpriteHeight)));
+                }
+                else
+                {
+                    // Frames are numbered row by row. With width 4, i = 5 is column 1, row 1.
+                    Rectangles[i] = ((new Rectangle((SpriteWidth) * (i % width), (SpriteHeight) * (i / width), SpriteWidth, SpriteHeight)));
+                }
             }
         }
 

@@ -54,7 +54,7 @@ namespace sprite_Animator_Engine.Tests
         {
             WithSheet((device, sheet) =>
             {
-                SpriteManager sprite = new SpriteManager(sheet, 4, 2, 0.1f);
+                SpriteManager sprite = new SpriteManager(sheet, 4, 2, 0.1f, false);
                 Assert.Equal(Frames[0], DrawnFrame(device, sprite));
                 sprite.Update(Elapsed(0.05));
                 Assert.Equal(Frames[0], DrawnFrame(device, sprite));
@@ -70,6 +70,21 @@ namespace sprite_Animator_Engine.Tests
                 sprite.IsLooping = true;
                 sprite.Update(Elapsed(0.1));
                 Assert.Equal(Frames[0], DrawnFrame(device, sprite));
+            });
+        }
+
+        [Fact]
+        public void VerticalSheetFramesComeInColumnOrder()
+        {
+            WithSheet((device, sheet) =>
+            {
+                SpriteManager sprite = new SpriteManager(sheet, 4, 2, 0.1f, true);
+                foreach (int frame in new[] { 0, 4, 1, 5, 2, 6, 3, 7 })
+                {
+                    Assert.Equal(Frames[frame], DrawnFrame(device, sprite));
+                    // The frame changes once more than the interval has passed.
+                    sprite.Update(Elapsed(0.11));
+                }
             });
         }
 
