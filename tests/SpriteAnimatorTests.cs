@@ -12,7 +12,7 @@ namespace sprite_Animator_Engine.Tests
 {
     public class SpriteAnimatorTests
     {
-        // The frames of sheet.png, one pixel each, 4 columns by 2 rows, numbered row by row.
+        // The frames of the sheet the SpriteManager tests make, one pixel each, 4 columns by 2 rows, numbered row by row.
         static readonly Color[] Frames = { Color.Red, Color.Lime, Color.Blue, Color.Yellow, Color.Cyan, Color.Magenta, Color.White, Color.Gray };
 
         [Fact]
