@@ -72,9 +72,10 @@ namespace sprite_Animator_Engine
             // Create a new SpriteBatch, which can be used to draw textures.
             spriteBatch = new SpriteBatch(GraphicsDevice);
 
-            FileStream fileStream = new FileStream(path, FileMode.Open);
-
-            spriteSheet = Texture2D.FromStream(graphics.GraphicsDevice, fileStream);
+            using (FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read))
+            {
+                spriteSheet = Texture2D.FromStream(graphics.GraphicsDevice, fileStream);
+            }
             sprite = new SpriteManager(spriteSheet, (int)tableSize.X, (int)tableSize.Y, interval, vertical);
 
             // This centres the scaled frame on screen. For example, at 1920 wide with a 160 px

@@ -42,6 +42,23 @@ namespace sprite_Animator_Engine.Tests
                 {
                     game.RunOneFrame();
                 }
+
+                // A read-only sheet in the working directory plays too. Root writes to read-only files
+                // all the same; the immutable flag stops it.
+                File.Copy(Path.Combine(AppContext.BaseDirectory, "sheet.png"), "sheet.png");
+                File.SetUnixFileMode("sheet.png", UnixFileMode.UserRead);
+                Process.Start("chattr", "+i sheet.png").WaitForExit();
+                try
+                {
+                    using (Game1 game = new Game1(800, 600, "sheet.png", 4, 2, 25, false))
+                    {
+                        game.RunOneFrame();
+                    }
+                }
+                finally
+                {
+                    Process.Start("chattr", "-i sheet.png").WaitForExit();
+                }
             }
             finally
             {
