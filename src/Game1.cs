@@ -134,7 +134,8 @@ namespace sprite_Animator_Engine
                 sprite.Position = new Vector2(resolution.X / 2 - sprite.SpriteWidth * sprite.Scale / 2, resolution.Y / 2 - sprite.SpriteHeight * sprite.Scale / 2);
             }
 
-            if (ks.IsKeyDown(Keys.F))
+            // The scale stops above zero, where the sprite would vanish and then draw mirrored.
+            if (ks.IsKeyDown(Keys.F) && sprite.Scale > 0.1f)
             {                
                 sprite.Scale -= 0.05f;
                 sprite.Position = new Vector2(resolution.X / 2 - sprite.SpriteWidth * sprite.Scale / 2, resolution.Y / 2 - sprite.SpriteHeight * sprite.Scale / 2);
