@@ -72,10 +72,11 @@ namespace sprite_Animator_Engine
         {
             timeElapsed += (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-            if (timeElapsed > interval)
+            // A negative speed gives a negative interval, which subtracting would never use up.
+            while (interval > 0 && timeElapsed > interval)
             {
                 // Subtracting the interval instead of resetting to zero carries leftover time into
-                // the next frame. At most one frame advances per update.
+                // the next frame. A speed above the update rate advances several frames per update.
                 timeElapsed -= interval;
 
                 if (FrameIndex < Rectangles.Length-1)
