@@ -39,31 +39,31 @@ namespace sprite_Animator_Engine
         public int SpriteWidth;
         public int SpriteHeight;
 
-        public SpriteManager(Texture2D Texture, int width, int height, float interval, bool vertical)
+        public SpriteManager(Texture2D Texture, int columns, int rows, float interval, bool vertical)
         {
             this.Texture = Texture;
             this.interval = interval;
 
-            int SheetSpriteCount = width * height;
+            int SheetSpriteCount = columns * rows;
             Rectangles = new Rectangle[SheetSpriteCount];
 
             // Integer division drops the remainder. A 1000 px sheet with 3 columns gives 333 px
             // frames, and the last pixel column is never shown.
-            SpriteWidth = Texture.Width / width;
-            SpriteHeight = Texture.Height / height;
+            SpriteWidth = Texture.Width / columns;
+            SpriteHeight = Texture.Height / rows;
 
             // Calculate sprite sheet dimensions
             for (int i = 0; i < SheetSpriteCount; i++)
             {
                 if (vertical)
                 {
-                    // Frames are numbered column by column. With height 2, i = 1 is column 0, row 1.
-                    Rectangles[i] = ((new Rectangle((SpriteWidth) * (i / height), (SpriteHeight) * (i % height), SpriteWidth, SpriteHeight)));
+                    // Frames are numbered column by column. With 2 rows, i = 1 is column 0, row 1.
+                    Rectangles[i] = ((new Rectangle((SpriteWidth) * (i / rows), (SpriteHeight) * (i % rows), SpriteWidth, SpriteHeight)));
                 }
                 else
                 {
-                    // Frames are numbered row by row. With width 4, i = 5 is column 1, row 1.
-                    Rectangles[i] = ((new Rectangle((SpriteWidth) * (i % width), (SpriteHeight) * (i / width), SpriteWidth, SpriteHeight)));
+                    // Frames are numbered row by row. With 4 columns, i = 5 is column 1, row 1.
+                    Rectangles[i] = ((new Rectangle((SpriteWidth) * (i % columns), (SpriteHeight) * (i / columns), SpriteWidth, SpriteHeight)));
                 }
             }
         }
