@@ -58,12 +58,12 @@ namespace sprite_Animator_Engine
                 if (vertical)
                 {
                     // Frames are numbered column by column. With 2 rows, i = 1 is column 0, row 1.
-                    Rectangles[i] = ((new Rectangle((SpriteWidth) * (i / rows), (SpriteHeight) * (i % rows), SpriteWidth, SpriteHeight)));
+                    Rectangles[i] = new Rectangle(SpriteWidth * (i / rows), SpriteHeight * (i % rows), SpriteWidth, SpriteHeight);
                 }
                 else
                 {
                     // Frames are numbered row by row. With 4 columns, i = 5 is column 1, row 1.
-                    Rectangles[i] = ((new Rectangle((SpriteWidth) * (i % columns), (SpriteHeight) * (i / columns), SpriteWidth, SpriteHeight)));
+                    Rectangles[i] = new Rectangle(SpriteWidth * (i % columns), SpriteHeight * (i / columns), SpriteWidth, SpriteHeight);
                 }
             }
         }
@@ -95,7 +95,7 @@ namespace sprite_Animator_Engine
         public void Draw(SpriteBatch spriteBatch)
         {
             // Origin defaults to zero, so rotation and scale pivot on the frame's top-left corner.
-            spriteBatch.Draw(Texture, Position, new Rectangle?(this.Rectangles[this.FrameIndex]), this.Color, this.Rotation, this.Origin, this.Scale, this.SpriteEffect, 0f);
+            spriteBatch.Draw(Texture, Position, Rectangles[FrameIndex], Color, Rotation, Origin, Scale, SpriteEffect, 0f);
 
             
         }       
