@@ -23,40 +23,35 @@ namespace sprite_Animator_Engine
             {
                 if (param.StartsWith("-rx:"))
                 {
-                    string p1 = param.Substring(4, param.Length - 4);
-                    if(!Int32.TryParse(p1, out resolutionX))
+                    if(!Int32.TryParse(param.Substring(4, param.Length - 4), out resolutionX))
                     {
                         resolutionX = 0;
                     }
                 }
                 if (param.StartsWith("-ry:"))
                 {
-                    string p1 = param.Substring(4, param.Length - 4);
-                    if (!Int32.TryParse(p1, out resolutionY))
+                    if (!Int32.TryParse(param.Substring(4, param.Length - 4), out resolutionY))
                     {
                         resolutionY = 0;
                     }
                 }
                 if (param.StartsWith("-tx:"))
                 {
-                    string p1 = param.Substring(4, param.Length - 4);
-                    if (!Int32.TryParse(p1, out sheetX))
+                    if (!Int32.TryParse(param.Substring(4, param.Length - 4), out sheetX))
                     {
                         sheetX = 0;
                     }
                 }
                 if (param.StartsWith("-ty:"))
                 {
-                    string p1 = param.Substring(4, param.Length - 4);
-                    if (!Int32.TryParse(p1, out sheetY))
+                    if (!Int32.TryParse(param.Substring(4, param.Length - 4), out sheetY))
                     {
                         sheetY = 0;
                     }
                 }
                 if (param.StartsWith("-s:"))
                 {
-                    string p1 = param.Substring(3, param.Length - 3);
-                    if (!Int32.TryParse(p1, out speed))
+                    if (!Int32.TryParse(param.Substring(3, param.Length - 3), out speed))
                     {
                         speed = 0;
                     }
