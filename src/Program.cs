@@ -8,7 +8,7 @@ namespace sprite_Animator_Engine
         /// <summary>
         /// The main entry point for the application.
         /// </summary>
-        /// <param name="args">The arguments are -rx:xxx -ry:yyy -f:file -tx:xxx -ty:yyy [-v]
+        /// <param name="args">The arguments are -rx:xxx -ry:yyy -f:file -tx:xxx -ty:yyy -s:ss [-v]
         /// Help displayed if no argument given</param>
         static void Main(string[] args)
         {
